@@ -1,0 +1,97 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
+
+public class LoadImage : MonoBehaviour
+{
+
+
+    private string WebUrl;
+    private Texture2D tex;
+    WWW Link;
+
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    IEnumerator LoadImageInternet()
+    {
+        if (Application.internetReachability != NetworkReachability.NotReachable)
+        {
+            WebUrl = "http://203.0.113.10/unity-ads/api/getAdImg?id=6";
+            tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
+            Link = new WWW(WebUrl);
+
+            yield return Link;
+
+            Link.LoadImageIntoTexture(tex);
+            GameManager.Instance.texture = tex;     
+            Analytics.LogEvent("Image is Loaded", "Image is Loaded", 1);
+
+        }
+    }
+
+
+
+    IEnumerator GetTextLInk()
+    {
+        if (Application.internetReachability != NetworkReachability.NotReachable)
+        {
+
+
+            UnityWebRequest www = UnityWebRequest.Get("http://203.0.113.10/unity-ads/api/getAdPs?id=6");
+            yield return www.SendWebRequest();
+
+            if (www.isNetworkError || www.isHttpError)
+            {
+                Debug.Log(www.error);
+            }
+            else
+            {
+                // Show results as text
+                GameManager.Instance.link = www.downloadHandler.text;
+                Debug.Log(www.downloadHandler.text);
+
+                Analytics.LogEvent("The Game Link is ", GameManager.Instance.link, 1);
+                // Or retrieve results as binary data
+                byte[] results = www.downloadHandler.data;
+            }
+
+        }
+    }
+
+
+    IEnumerator GetTextBool()
+    {
+        if (Application.internetReachability != NetworkReachability.NotReachable)
+        {
+            UnityWebRequest www = UnityWebRequest.Get("http://203.0.113.10/unity-ads/api/getAdStatus?id=6");
+            yield return www.SendWebRequest();
+
+            if (www.isNetworkError || www.isHttpError)
+            {
+                Debug.Log(www.error);
+            }
+            else
+            {
+                // Show results as text
+                Debug.Log(www.downloadHandler.text);
+
+                GameManager.Instance.boolyesno = www.downloadHandler.text;
+
+                // Or retrieve results as binary data
+                byte[] results = www.downloadHandler.data;
+            }
+
+        }
+    }
+
+}
