@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
-public enum lockerState { open, close }
 public class LockerObject : MonoBehaviour {
 
 	lockerState currentState;
