@@ -92,7 +92,7 @@ public class AttacherObjects : Interactable {
 
                         if (po.arrayOfPoints.Length != 0)
                         {
-                            int indexRecieved = FindNearestAvailableChildPointInArea(i);
+                            int indexRecieved = FindNearestAvailableChildPointInArea(j);
 
                             if (indexRecieved == -1)
                             {

@@ -72,7 +72,7 @@ public class StateSaverAndLoader : MonoBehaviour
         {
             mydata.arrayOfPositionsX[i] = arrayOfObjectStateToSave[i].transform.localPosition.x;
             mydata.arrayOfPositionsY[i] = arrayOfObjectStateToSave[i].transform.localPosition.y;
-            mydata.arrayOfPositionsZ[i] = arrayOfObjectStateToSave[i].transform.localPosition.y;
+            mydata.arrayOfPositionsZ[i] = arrayOfObjectStateToSave[i].transform.localPosition.z;
             mydata.arrayOfBaseSortingOrder[i] = arrayOfObjectStateToSave[i].GetLowesetSortingOrder();
             // Takes the layer from the first SpriteRenderer among the children, otherwise from the
             // first SpriteMeshInstance.
