@@ -30,7 +30,7 @@ public class RoomPartsTests : Room
 		Tap(At(5, 2));
 		Assert.Equal(9, shirt.currentIndexHolding);
 		Assert.Equal("star", sticker.sprite.name);
-		Assert.InRange(sticker.color.a, 0, 0.1f);
+		Assert.InRange(sticker.color.a, 0, 0.3f);
 		Assert.False(shirt.isAllowToDrag);
 		Host.Wait(1.5);
 		Assert.Equal(1, sticker.color.a, 1);

@@ -73,10 +73,12 @@ public abstract class GameTest
 			((world.y - p.y) / c.orthographicSize + 1) / 2 * Screen.height);
 	}
 
+	/// <summary>A tap, then the short pause a player's finger takes before the next one.</summary>
 	public static void Tap(Vector3 world)
 	{
 		Host.Press(ScreenAt(world));
 		Host.Release();
+		Host.Wait(0.2);
 	}
 
 	/// <summary>Press at one world point, move to the other in steps, release, and let the drop settle.</summary>

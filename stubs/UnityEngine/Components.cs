@@ -130,14 +130,14 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
+		/// <summary>Empty while the collider is disabled or its object inactive, as in Unity.</summary>
+		public Bounds bounds => enabled && gameObject.activeInHierarchy ? Shape() : new Bounds(Vector3.zero, Vector3.zero);
+
 		/// <summary>Polygon and edge colliders take the box of the object's sprite.</summary>
-		public virtual Bounds bounds
+		internal virtual Bounds Shape()
 		{
-			get
-			{
-				SpriteRenderer r = GetComponent<SpriteRenderer>();
-				return r && r.sprite ? r.bounds : Host.Box(transform, Vector3.zero, Vector3.one);
-			}
+			SpriteRenderer r = GetComponent<SpriteRenderer>();
+			return r && r.sprite ? r.bounds : Host.Box(transform, Vector3.zero, Vector3.one);
 		}
 	}
 	public class PolygonCollider2D : Collider2D { }
@@ -150,19 +150,16 @@ namespace UnityEngine
 			SpriteRenderer r = GetComponent<SpriteRenderer>();
 			if (r && r.sprite) { size = r.sprite.size; offset = r.sprite.centre; }
 		}
-		public override Bounds bounds => Host.Box(transform, offset, size);
+		internal override Bounds Shape() => Host.Box(transform, offset, size);
 	}
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		public override Bounds bounds
+		internal override Bounds Shape()
 		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				float d = 2 * radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-				return new Bounds(transform.position, new Vector3(d, d, 0));
-			}
+			Vector3 s = transform.lossyScale;
+			float d = 2 * radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+			return new Bounds(transform.position, new Vector3(d, d, 0));
 		}
 	}
 
