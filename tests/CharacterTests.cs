@@ -45,7 +45,6 @@ public class CharacterTests : Room
 		Drag(girl.transform.position, At(7, 3));
 		Assert.Same(dance.transform, girl.transform.parent);
 		Assert.Equal(At(-2, 2), girl.transform.position);
-		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

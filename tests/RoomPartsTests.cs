@@ -80,7 +80,6 @@ public class RoomPartsTests : Room
 		Drag(plug.transform.position, At(7, 3));
 		Assert.Equal(At(-4, 3), plug.transform.position);
 		Assert.Equal(At(-3.5f, 3), line.GetPosition(1));
-		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -144,7 +143,6 @@ public class RoomPartsTests : Room
 		Assert.Equal(At(4, 0), cup.transform.position);
 		Assert.Equal(6, cup.GetComponent<SpriteRenderer>().sortingOrder);
 		Assert.Equal(2, Camera.main.transform.position.x, 2);
-		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -155,6 +153,5 @@ public class RoomPartsTests : Room
 		Host.Wait(1.5);
 		Assert.Equal(At(-6, 0), cup.transform.position);
 		Assert.Null(cup.transform.parent);
-		Assert.Empty(Host.Errors);
 	}
 }

@@ -98,7 +98,6 @@ public class DragAndDropTests : Room
 		Drag(cup.transform.position, At(7, 3));
 		Assert.Null(cup.transform.parent);
 		Assert.Equal(At(-6, 0), cup.transform.position);
-		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

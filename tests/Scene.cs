@@ -6,8 +6,11 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>Builds scene objects with blank sprites, drives the Host as a player, and starts each test afresh.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
+	/// <summary>No script threw while the test played.</summary>
+	public void Dispose() => Xunit.Assert.Empty(Host.Errors);
+
 	protected GameTest()
 	{
 		Host.Reset();

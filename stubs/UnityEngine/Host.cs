@@ -225,6 +225,12 @@ namespace UnityEngine
 			c.owner = go;
 			go.components.Add(c);
 			c.Added();
+			// As deserialisation does, a script's serialised arrays and lists start empty, never null.
+			for (Type t = type; t != typeof(MonoBehaviour) && c is MonoBehaviour; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && f.GetValue(c) == null)
+						if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+						else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			if (c is MonoBehaviour m) RefreshBehaviour(m);
 			return c;
 		}
