@@ -11,6 +11,8 @@ public class LoadImage : MonoBehaviour
 {
 
 
+    // The promo server's base address; a scene points it at its own server.
+    public string serverUrl = "http://203.0.113.10";
     private string WebUrl;
     private Texture2D tex;
     WWW Link;
@@ -20,13 +22,16 @@ public class LoadImage : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        StartCoroutine(GetTextBool());
+        StartCoroutine(GetTextLInk());
+        StartCoroutine(LoadImageInternet());
     }
 
     IEnumerator LoadImageInternet()
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            WebUrl = "http://203.0.113.10/unity-ads/api/getAdImg?id=6";
+            WebUrl = serverUrl + "/unity-ads/api/getAdImg?id=6";
             tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
             Link = new WWW(WebUrl);
 
@@ -47,7 +52,7 @@ public class LoadImage : MonoBehaviour
         {
 
 
-            UnityWebRequest www = UnityWebRequest.Get("http://203.0.113.10/unity-ads/api/getAdPs?id=6");
+            UnityWebRequest www = UnityWebRequest.Get(serverUrl + "/unity-ads/api/getAdPs?id=6");
             yield return www.SendWebRequest();
 
             if (www.isNetworkError || www.isHttpError)
@@ -73,7 +78,7 @@ public class LoadImage : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            UnityWebRequest www = UnityWebRequest.Get("http://203.0.113.10/unity-ads/api/getAdStatus?id=6");
+            UnityWebRequest www = UnityWebRequest.Get(serverUrl + "/unity-ads/api/getAdStatus?id=6");
             yield return www.SendWebRequest();
 
             if (www.isNetworkError || www.isHttpError)
