@@ -16,6 +16,8 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
+		/// <summary>Every object, in order of creation, for the host to show.</summary>
+		public static IReadOnlyList<GameObject> Objects => objects;
 		public static readonly List<string> Logs = new List<string>(), OpenedUrls = new List<string>();
 		/// <summary>Exceptions the scripts threw; like Unity, the frame goes on after each.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
