@@ -42,7 +42,7 @@ namespace UnityEngine
 		public int fingerId;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	/// <summary>One pointer, both mouse button 0 and touch 0, and keys; set by Host each frame.</summary>
 	public static class Input
@@ -62,11 +62,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			Host.Logs.Add(message + "");
-			Console.WriteLine(message);
-		}
+		public static void Log(object message) => Console.WriteLine(message);
 	}
 
 	/// <summary>Integers kept in a JSON file in persistentDataPath.</summary>
@@ -196,7 +192,7 @@ namespace UnityEngine.Advertisements
 	{
 		public static readonly List<string> Requests = new List<string>();
 		public static bool isSupported => true;
-		public static bool isInitialized { get; private set; }
+		static bool isInitialized;
 		static void Record(string request) { Requests.Add(request); Console.WriteLine("Unity Ads: " + request); }
 		public static void Initialize(string gameId) { isInitialized = true; Record("Initialize " + gameId); }
 		public static bool IsReady(string placementId) => isInitialized;

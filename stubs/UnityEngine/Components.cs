@@ -33,7 +33,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
 		Material sharedMaterial;
@@ -51,7 +50,7 @@ namespace UnityEngine
 		bool sizeSet;
 		public Vector2 size
 		{
-			get => sizeSet ? slicedSize : sprite ? (Vector2)sprite.size : Vector2.zero;
+			get => sizeSet ? slicedSize : sprite ? (Vector2)sprite.size : new Vector2(0, 0);
 			set { slicedSize = value; sizeSet = true; }
 		}
 		public override Bounds bounds

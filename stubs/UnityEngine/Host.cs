@@ -1,7 +1,7 @@
 // Stand-in only: the part of the Unity player that hosts the scripts. It registers scenes built by a
 // builder, loads them, steps frames (input, Start, triggers, OnMouse*, Update, Invokes and
 // coroutines, OnGUI, then destroys and scene loads), feeds the pointer and keys, clicks UI
-// buttons, and keeps what a screen or speaker would show (logs, URLs opened, Quit).
+// buttons, and keeps what a screen would show (URLs opened, Quit, the objects).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,12 +18,12 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		/// <summary>Every object, in order of creation, for the host to show.</summary>
 		public static IReadOnlyList<GameObject> Objects => objects;
-		public static readonly List<string> Logs = new List<string>(), OpenedUrls = new List<string>();
+		public static readonly List<string> OpenedUrls = new List<string>();
 		/// <summary>Exceptions the scripts threw; like Unity, the frame goes on after each.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool QuitCalled;
-		public static int FrameCount { get; private set; }
-		public static double TimeSinceStart { get; private set; }
+		static int FrameCount;
+		static double TimeSinceStart;
 
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly List<Routine> routines = new List<Routine>();
@@ -162,7 +162,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			objects.Clear();
 			scenes.Clear(); routines.Clear(); invokes.Clear(); toDestroy.Clear(); touching.Clear();
-			Logs.Clear(); OpenedUrls.Clear(); Errors.Clear();
+			OpenedUrls.Clear(); Errors.Clear();
 			Advertisements.Advertisement.Reset();
 			QuitCalled = false;
 			pendingLoad = null;

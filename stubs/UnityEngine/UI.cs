@@ -34,7 +34,7 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
-	public class Image : MonoBehaviour { public Sprite sprite; public Color color = Color.white; }
+	public class Image : MonoBehaviour { public Sprite sprite; }
 	public class Text : MonoBehaviour { public string text = ""; }
 	public class ScrollRect : MonoBehaviour { public bool vertical = true; }
 }
