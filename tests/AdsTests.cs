@@ -102,7 +102,9 @@ public class AdsTests : Room
 		probe.Stop();
 		File.WriteAllBytes(png, new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 64, 0, 0, 0, 32, 8, 6, 0, 0, 0 });
 		Task.Run(() => AdServer.Program.Main(new[] { port.ToString(), status, link, png }));
-		System.Threading.Thread.Sleep(300);
+		for (int tries = 0; tries < 50; tries++)
+			try { using var up = new TcpClient("127.0.0.1", port); break; }
+			catch (SocketException) { System.Threading.Thread.Sleep(100); }
 		return "http://127.0.0.1:" + port;
 	}
 
