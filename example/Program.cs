@@ -129,6 +129,7 @@ static class Program
 
 	static void Main()
 	{
+		// Each run starts as a fresh install: what an earlier run saved is removed.
 		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pretendplay")).FullName;
 		foreach (string save in Directory.GetFiles(Application.persistentDataPath)) File.Delete(save);
 		Host.AddScene("Menu", Menu);
