@@ -171,7 +171,8 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		const int DefaultMask = ~(1 << 2);
+		/// <summary>Every layer but Ignore Raycast (2).</summary>
+		internal const int DefaultMask = ~(1 << 2);
 
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultMask)
 		{

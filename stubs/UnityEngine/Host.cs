@@ -141,7 +141,7 @@ namespace UnityEngine
 			foreach (var inv in invokes.Where(i => TimeSinceStart >= i.at - 1e-6).ToList())
 			{
 				invokes.Remove(inv);
-				if (inv.owner) Call(inv.owner, inv.method);
+				if (inv.owner) Send(inv.owner, inv.method);
 			}
 			foreach (Routine r in routines.ToArray()) Tick(r);
 			foreach (MonoBehaviour b in Behaviours())
@@ -210,12 +210,15 @@ namespace UnityEngine
 				b.enabledCalled = true;
 				Send(b, "OnEnable");
 			}
-			else if (!shouldRun && b.enabledCalled)
-			{
-				b.enabledCalled = false;
-				Send(b, "OnDisable");
-			}
+			else if (!shouldRun) Disable(b);
 			if (!b.gameObject.activeInHierarchy) routines.RemoveAll(r => r.owner == (object)b);
+		}
+
+		static void Disable(MonoBehaviour b)
+		{
+			if (!b.enabledCalled) return;
+			b.enabledCalled = false;
+			Send(b, "OnDisable");
 		}
 
 		internal static Component AddComponent(GameObject go, Type type)
@@ -244,7 +247,7 @@ namespace UnityEngine
 			if (obj is GameObject go) DestroyNow(go);
 			else if (obj is Component c && !(c is Transform))
 			{
-				if (c is MonoBehaviour m && m.enabledCalled) { m.enabledCalled = false; Send(m, "OnDisable"); }
+				if (c is MonoBehaviour m) Disable(m);
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 			}
@@ -257,7 +260,7 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
 			foreach (Component c in go.components)
 			{
-				if (c is MonoBehaviour m && m.enabledCalled) { m.enabledCalled = false; Send(m, "OnDisable"); }
+				if (c is MonoBehaviour m) Disable(m);
 				c.destroyed = true;
 			}
 			go.destroyed = true;
@@ -287,8 +290,6 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException ex) { Fail(ex.InnerException); }
 		}
-
-		static void Call(MonoBehaviour b, string name) => Send(b, name);
 
 		static void Fail(Exception ex)
 		{
@@ -396,7 +397,7 @@ namespace UnityEngine
 				Camera cam = Camera.main;
 				if (!cam) return;
 				Vector3 p = cam.ScreenToWorldPoint(Input.mousePosition);
-				mouseTarget = Colliders(~(1 << 2)).Where(c => c.bounds.Contains(new Vector3(p.x, p.y, c.bounds.center.z)))
+				mouseTarget = Colliders(Physics2D.DefaultMask).Where(c => c.bounds.Contains(new Vector3(p.x, p.y, c.bounds.center.z)))
 					.OrderBy(c => c.transform.position.z).FirstOrDefault()?.gameObject;
 				SendToObject(mouseTarget, "OnMouseDown");
 			}
