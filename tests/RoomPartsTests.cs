@@ -126,14 +126,24 @@ public class RoomPartsTests : Room
 	[Fact]
 	public void J10_SavedRoomComesBackOnNextStart()
 	{
-		BuildRoom(() => { Bar(); Saver(); mug.transform.position = At(-4, 1); });
+		GameObject apple = null;
+		BuildRoom(() =>
+		{
+			Bar();
+			apple = Item("Apple", 6, 3);
+			With<ObjectGenerator>(Obj("Basket", 6, 3, null, 1, 1), g => { g.arrayOfObjectsHolding = new[] { apple }; g.isObjectToHideAutoAtStart = true; });
+			var saver = Saver();
+			saver.arrayOfObjectStateToSave = new[] { cup.GetComponent<Interactable>(), mug.GetComponent<Interactable>(), apple.GetComponent<Interactable>() };
+			mug.transform.position = At(-4, 1);
+		});
 		Host.AddScene("Menu", () => { });
 		Drag(cup.transform.position, At(4, 0));
 		Drag(At(0, 3), At(-2, 3));
 		Host.Key(KeyCode.Escape);
 		Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		string saved = File.ReadAllText(Path.Combine(Application.persistentDataPath, "Room.dat"));
-		Assert.Contains("\"arrayOfPositionsZ\":[0,0]", saved);
+		Assert.Contains("\"arrayOfPositionsZ\":[0,0,0]", saved);
+		Assert.Contains("\"arrayOfActiveStatus\":[true,true,false]", saved);
 
 		Host.LoadScene("Room");
 		Host.Wait(0.5);
@@ -143,6 +153,7 @@ public class RoomPartsTests : Room
 		Assert.Equal(At(4, 0), cup.transform.position);
 		Assert.Equal(6, cup.GetComponent<SpriteRenderer>().sortingOrder);
 		Assert.Equal(2, Camera.main.transform.position.x, 2);
+		Assert.False(apple.activeSelf);
 	}
 
 	[Fact]

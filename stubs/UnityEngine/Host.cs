@@ -110,7 +110,8 @@ namespace UnityEngine
 			if (button.gameObject.activeInHierarchy && button.enabled && button.interactable)
 			{
 				if (EventSystem.current) EventSystem.current.currentSelectedGameObject = button.gameObject;
-				button.onClick.Invoke();
+				try { button.onClick.Invoke(); }
+				catch (Exception ex) { Fail(ex); }
 			}
 			Frame();
 		}

@@ -98,7 +98,8 @@ namespace UnityEngine
 			var found = new List<T>();
 			void Walk(GameObject go)
 			{
-				if (!includeInactive && !go.activeInHierarchy) return;
+				// The object called on is always searched; only inactive children are left out.
+				if (!includeInactive && go != this && !go.activeInHierarchy) return;
 				foreach (Component c in go.components)
 					if (c is T t) found.Add(t);
 				if (children)
