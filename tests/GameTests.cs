@@ -64,35 +64,42 @@ public class GameTests : Room
 	[Fact]
 	public void J19_BottleTipOnPadDrawsALineInItsColourUntilReleased()
 	{
-		GameObject bottle = null, pad = null;
+		GameObject pad = null, dot = null;
 		BuildRoom(() =>
 		{
-			bottle = Item("Bottle", -7, 2);
-			bottle.GetComponent<Interactable>().arrayOfAreasToCollideWith = new Collider2D[0];
-			With<PolygonCollider2D>(bottle);
-			var tip = Obj("Tip", 0, 0.5f, bottle.transform);
+			GameObject Bottle(float x)
+			{
+				var bottle = Item("Bottle", x, 2);
+				bottle.GetComponent<Interactable>().arrayOfAreasToCollideWith = new Collider2D[0];
+				With<PolygonCollider2D>(bottle);
+				Obj("Tip", 0, 0.5f, bottle.transform);
+				return bottle;
+			}
+			var bottles = new[] { Bottle(-7), Bottle(-5) };
 			pad = Obj("Pad", 2, 3, null, 2, 2);
 			With<BoxCollider2D>(pad);
-			var dot = Prefab(Obj("Dot", 0, 0, null, 0.2f, 0.2f));
-			With<LineRenderer>(dot).positionCount = 1;
-			With<DotManager>(Obj("Dots"), d => { d.bottles = new[] { bottle }; d.pointerToPoint = new[] { tip.transform }; d.stickypad = new Collider2D[] { pad.GetComponent<Collider2D>() }; d.dot1 = dot; d.dot2 = dot; });
+			dot = Prefab(Obj("Dot"));
+			With<LineRenderer>(dot, l => { l.positionCount = 1; l.material = new Material(); });
+			With<DotManager>(Obj("Dots"), d => { d.bottles = bottles; d.pointerToPoint = new[] { bottles[0].transform.GetChild(0), bottles[1].transform.GetChild(0) }; d.stickypad = new Collider2D[] { pad.GetComponent<Collider2D>() }; d.dot1 = dot; d.dot2 = dot; });
 		});
 		Host.Press(ScreenAt(At(-7, 2)));
 		Host.Move(ScreenAt(At(2, 2.5f)));
 		Host.Move(ScreenAt(At(2.5f, 2.5f)));
 		Host.Release();
 		Host.Wait(1);
-		Transform first = pad.transform.GetChild(0);
-		Assert.Equal(Color.red, first.GetComponent<Renderer>().material.color);
-		LineRenderer line = first.GetComponent<LineRenderer>();
+		LineRenderer line = pad.transform.GetChild(0).GetComponent<LineRenderer>();
 		Assert.Equal(2, line.positionCount);
 		Assert.Equal(At(2, 3), line.GetPosition(0));
 		Assert.Equal(At(2.5f, 3), line.GetPosition(1));
 		int count = line.positionCount;
-		Drag(At(-7, 2), At(1.5f, 2.5f));
+		Drag(At(-5, 2), At(1.5f, 2.5f));
 		Assert.Equal(count, line.positionCount);
 		Assert.Equal(2, pad.transform.childCount);
-		Assert.Equal(11, pad.transform.GetChild(1).GetComponent<LineRenderer>().sortingOrder);
+		LineRenderer second = pad.transform.GetChild(1).GetComponent<LineRenderer>();
+		Assert.Equal(11, second.sortingOrder);
+		Assert.Equal(Color.red, line.material.color);
+		Assert.Equal(Color.green, second.material.color);
+		Assert.Equal(Color.white, dot.GetComponent<Renderer>().material.color);
 	}
 
 	[Fact]

@@ -26,7 +26,7 @@ namespace UnityEngine
 		internal Vector3 centre => Vector3.Scale(new Vector3(0.5f - pivot.x, 0.5f - pivot.y), size);
 	}
 
-	public class Material : Object { public Color color = Color.white; }
+	public class Material : Object { public Color color = Color.white; internal Renderer ownedBy; }
 	public class AnimationClip : Object { }
 	public class AudioClip : Object { }
 	public class RuntimeAnimatorController : Object { public AnimationClip[] animationClips = new AnimationClip[0]; }
@@ -36,7 +36,17 @@ namespace UnityEngine
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
 		Material sharedMaterial;
-		public Material material { get => sharedMaterial ??= new Material(); set => sharedMaterial = value; }
+		/// <summary>As in Unity, the first read gives this renderer its own copy, so a clone's colour is its own.</summary>
+		public Material material
+		{
+			get
+			{
+				if (!sharedMaterial || sharedMaterial.ownedBy != this)
+					sharedMaterial = new Material { color = sharedMaterial ? sharedMaterial.color : Color.white, ownedBy = this };
+				return sharedMaterial;
+			}
+			set => sharedMaterial = value;
+		}
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 
