@@ -12,15 +12,24 @@ using Xunit;
 public class AdsTests : Room
 {
 	RateUs rate;
+	Button rateButton, laterButton;
 
 	void BuildRate() => BuildRoom(() =>
 	{
 		With<GameManager>(Obj("GameManager"));
 		With<TsAdsManager>(Obj("Ads"), a => a.GooglePackage = "com.example.pretendplay");
 		var popup = Obj("RatePopup");
-		popup.SetActive(false);
 		rate = With<RateUs>(Obj("Rate"), r => r.popup = popup);
+		rateButton = Wired("Rate", rate.RateusBtn, popup.transform);
+		laterButton = Wired("Later", rate.LaterBtn, popup.transform);
+		popup.SetActive(false);
 	});
+
+	static void Restart()
+	{
+		Host.LoadScene("Room");
+		Host.Frame();
+	}
 
 	[Fact]
 	public void J32_RatePopupStopsTimeAndRateOpensTheStorePage()
@@ -31,7 +40,7 @@ public class AdsTests : Room
 		Assert.False(Camera.main.GetComponent<CameraController>().enabled);
 		Host.Wait(3.1);
 		Assert.Equal(0, Time.timeScale);
-		rate.RateusBtn();
+		Host.Click(rateButton);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(new[] { "market://details?id=com.example.pretendplay" }, Host.OpenedUrls);
 		Assert.False(rate.popup.activeSelf);
@@ -44,14 +53,18 @@ public class AdsTests : Room
 	{
 		PlayerPrefs.SetInt("RateUs", 1);
 		BuildRate();
-		GameManager.Instance.b_ExitDialogEnable = true;
-		rate.RateusBtn();
-		Assert.Empty(Host.OpenedUrls);
-		rate.popup.SetActive(true);
-		rate.LaterBtn();
+		Host.Wait(3.1);
+		Host.Click(laterButton);
 		Assert.False(rate.popup.activeSelf);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Camera.main.GetComponent<CameraController>().enabled);
+		Restart();
+		GameManager.Instance.b_ExitDialogEnable = true;
+		Host.Click(rateButton);
+		Assert.False(rate.popup.activeSelf);
+		Assert.Empty(Host.OpenedUrls);
 		Application.internetReachability = NetworkReachability.NotReachable;
-		BuildRate();
+		Restart();
 		Assert.False(rate.popup.activeSelf);
 	}
 
@@ -110,6 +123,7 @@ public class AdsTests : Room
 
 	GameObject dialog;
 	ShowImage shown;
+	Button install, cross;
 
 	void BuildPromo(string url) => BuildRoom(() =>
 	{
@@ -118,6 +132,8 @@ public class AdsTests : Room
 		dialog = Obj("Dialog", -20, 0);
 		With<Image>(Obj("Picture", 0, 0, dialog.transform));
 		shown = With<ShowImage>(Obj("Promo"), s => s.imageToDisplay = dialog);
+		install = Wired("Install", shown.addbutton, dialog.transform);
+		cross = Wired("Cross", shown.crossbutton, dialog.transform);
 	});
 
 	[Fact]
@@ -133,12 +149,22 @@ public class AdsTests : Room
 		Assert.Equal(0, dialog.transform.localPosition.x, 2);
 		Assert.Equal(64, dialog.transform.GetChild(0).GetComponent<Image>().sprite.rect.width);
 		Assert.Equal(0, Time.timeScale);
-		shown.addbutton();
+		Host.Click(install);
 		Assert.Equal(new[] { link }, Host.OpenedUrls);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Camera.main.GetComponent<CameraController>().enabled);
 		Host.Wait(1);
 		Assert.True(dialog.transform.localPosition.x < -10000);
+
+		Restart();
+		Host.Wait(4.1);
+		Assert.Equal(0, Time.timeScale);
+		Host.Click(cross);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Camera.main.GetComponent<CameraController>().enabled);
+		Host.Wait(1);
+		Assert.True(dialog.transform.localPosition.x < -10000);
+		Assert.Single(Host.OpenedUrls);
 	}
 
 	[Fact]

@@ -8,13 +8,6 @@ public class MenuTests : GameTest
 	MainMenu menu;
 	Button play, policy, policyOk, yes, no;
 
-	static Button Wired(string name, UnityEngine.Events.UnityAction call)
-	{
-		var b = With<Button>(Obj(name));
-		b.onClick.AddListener(call);
-		return b;
-	}
-
 	void BuildMenu() => Play(() =>
 	{
 		With<AudioSource>(Obj("LetsPlayPretendAfterSchoolLife"));

@@ -49,6 +49,14 @@ public abstract class GameTest : IDisposable
 		return c;
 	}
 
+	/// <summary>A UI button under parent, its OnClick wired to call as the scene wires it.</summary>
+	public static UnityEngine.UI.Button Wired(string name, UnityEngine.Events.UnityAction call, Transform parent = null)
+	{
+		var b = With<UnityEngine.UI.Button>(Obj(name, 0, 0, parent));
+		b.onClick.AddListener(call);
+		return b;
+	}
+
 	public static AnimationClip Clip(string name) => new AnimationClip { name = name };
 	public static AudioClip Sound(string name) => new AudioClip { name = name };
 

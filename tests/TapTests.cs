@@ -63,7 +63,7 @@ public class TapTests : Room
 		GameObject on = null, off = null;
 		SwitcherObject lamp = null, fan = null;
 		ParticleSystem air = null;
-		AudioSource slam = null;
+		AudioSource shut = null, creak = null;
 		BuildRoom(() =>
 		{
 			on = Obj("Light");
@@ -71,10 +71,14 @@ public class TapTests : Room
 			lamp = With<SwitcherObject>(Obj("Lamp", 6, 3, null, 1, 1), s => { s.tappingSound = Sound("click"); s.arrayOfToTurnOn = new[] { on }; s.arrayOfToTurnOff = new[] { off }; });
 			air = With<ParticleSystem>(Obj("Air"));
 			fan = With<SwitcherObject>(Obj("Fan", 6, 1, null, 1, 1), s => { s.isParticleSystemBased = true; s.tappingSound = Sound("whirr"); s.arrayOfParticleSystems = new[] { air }; });
-			var door = Obj("doorClose", 0, 3, null, 1, 1);
-			With<SwitcherObject>(door, s => { s.tappingSound = Sound("knock"); s.arrayOfToTurnOn = new[] { Obj("Hall") }; });
-			slam = With<AudioSource>(Obj("Slam"));
-			With<forDoors>(door, d => { d.doorClose = slam; d.doorOpen = slam; });
+			shut = With<AudioSource>(Obj("Shut"));
+			creak = With<AudioSource>(Obj("Creak"));
+			var hall = new[] { Obj("Hall") };
+			foreach (var door in new[] { Obj("doorClose", 0, 3, null, 1, 1), Obj("doorOpen", -2, 3, null, 1, 1) })
+			{
+				With<SwitcherObject>(door, s => { s.tappingSound = Sound("knock"); s.arrayOfToTurnOn = hall; });
+				With<forDoors>(door, d => { d.doorClose = shut; d.doorOpen = creak; });
+			}
 		});
 		Tap(At(6, 3));
 		Assert.True(on.activeSelf);
@@ -93,10 +97,13 @@ public class TapTests : Room
 		Assert.False(hum.isPlaying);
 
 		Tap(At(0, 3));
-		Assert.True(slam.isPlaying);
+		Assert.True(shut.isPlaying);
+		Assert.False(creak.isPlaying);
 		Assert.True(GameObject.Find("Hall").activeSelf);
 		Tap(At(0, 3));
 		Assert.True(GameObject.Find("Hall").activeSelf);
+		Tap(At(-2, 3));
+		Assert.True(creak.isPlaying);
 	}
 
 	[Fact]
@@ -160,15 +167,16 @@ public class TapTests : Room
 		Tap(At(6, 3));
 		Drag(At(-6, -3), At(7, 0));
 		Assert.Equal(2, generator.transform.childCount);
+		// One finger holds the cup while another taps the basket.
+		Host.Press(ScreenAt(cup.transform.position));
+		Host.Press(ScreenAt(At(6, 3)));
+		Host.Release();
+		Host.Wait(0.2);
+		Assert.Equal(2, generator.transform.childCount);
 		Transform back = generator.transform.GetChild(1);
 		Tap(At(6, 3));
 		Assert.Null(back.parent);
 		Assert.Equal(At(-6, -3), back.position);
-
-		Drag(cup.transform.position, At(-5, -3), 0);
-		Host.Press(ScreenAt(At(6, 3)));
-		Host.Release();
-		Assert.Equal(1, generator.transform.childCount);
 	}
 
 	[Fact]
