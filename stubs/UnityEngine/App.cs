@@ -120,8 +120,6 @@ namespace UnityEngine
 		readonly HttpGet get;
 		public WWW(string url) { get = new HttpGet(url); }
 		public override bool keepWaiting => !get.Done;
-		public bool isDone => get.Done;
-		public string error => get.Error;
 		public byte[] bytes => get.Body;
 
 		/// <summary>Takes the PNG's size from its header; other data leaves the texture as it is.</summary>
@@ -147,7 +145,7 @@ namespace UnityEngine.Networking
 	public class UnityWebRequestAsyncOperation : AsyncOperation
 	{
 		internal UnityWebRequest request;
-		public override bool isDone => request.get.Done;
+		public bool isDone => request.get.Done;
 	}
 
 	public class UnityWebRequest

@@ -33,7 +33,6 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 		static bool building;
 		static int? pendingLoad;
-		static AsyncOperation pendingOperation;
 		static double realTime;
 		static GameObject mouseTarget;
 		internal static Scene ActiveScene;
@@ -45,7 +44,6 @@ namespace UnityEngine
 			public object wait;
 			public double resumeAt;
 			public int frame;
-			public Coroutine handle = new Coroutine();
 		}
 
 		// ---- scenes ----
@@ -54,7 +52,7 @@ namespace UnityEngine
 		internal static AsyncOperation RequestLoad(int index)
 		{
 			pendingLoad = index;
-			return pendingOperation = new AsyncOperation();
+			return new AsyncOperation();
 		}
 
 		/// <summary>Loads a scene at once: the objects of the scene left go, the builder runs, then Awake/OnEnable.</summary>
@@ -154,7 +152,6 @@ namespace UnityEngine
 			{
 				pendingLoad = null;
 				LoadScene(index);
-				pendingOperation.isDone = true;
 			}
 		}
 
@@ -234,7 +231,7 @@ namespace UnityEngine
 			// As deserialisation does, a script's serialised arrays and lists start empty, never null.
 			for (Type t = type; t != typeof(MonoBehaviour) && c is MonoBehaviour; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && f.GetValue(c) == null)
+					if (f.IsPublic && f.GetValue(c) == null)
 						if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 						else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			if (c is MonoBehaviour m) RefreshBehaviour(m);
@@ -312,7 +309,7 @@ namespace UnityEngine
 			r.stack.Push(routine);
 			routines.Add(r);
 			Step(r);
-			return r.handle;
+			return new Coroutine();
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, TimeSinceStart + time));
@@ -334,7 +331,6 @@ namespace UnityEngine
 				if (current is WaitForSecondsRealtime rt) r.resumeAt = realTime + rt.seconds;
 				return;
 			}
-			r.handle.done = true;
 			routines.Remove(r);
 		}
 
@@ -346,8 +342,7 @@ namespace UnityEngine
 			{
 				WaitForSeconds _ => TimeSinceStart >= r.resumeAt - 1e-6,
 				WaitForSecondsRealtime _ => realTime >= r.resumeAt - 1e-6,
-				AsyncOperation op => op.isDone,
-				Coroutine c => c.done,
+				Networking.UnityWebRequestAsyncOperation op => op.isDone,
 				_ => true
 			};
 			if (ready) Step(r);
@@ -448,14 +443,14 @@ namespace UnityEngine
 			return copy;
 		}
 
-		/// <summary>Copies what Unity serialises: the engine's own state, and public or [SerializeField] script fields.</summary>
+		/// <summary>Copies what Unity serialises: the engine's own state (not a behaviour's lifecycle flags), and public script fields.</summary>
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool engine = t.Assembly == typeof(Object).Assembly || t.Namespace == "Anima2D";
-					if (f.IsNotSerialized || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+					if (t == typeof(MonoBehaviour) || !(engine || f.IsPublic)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 		}

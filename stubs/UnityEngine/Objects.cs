@@ -206,11 +206,11 @@ namespace UnityEngine
 		public static void print(object message) => Debug.Log(message);
 	}
 
-	public class Coroutine { internal bool done; }
+	public class Coroutine { }
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
-	public class AsyncOperation : YieldInstruction { public virtual bool isDone { get; internal set; } }
+	public class AsyncOperation : YieldInstruction { }
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -225,5 +225,4 @@ namespace UnityEngine
 	public class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
 	public class HideInInspector : Attribute { }
 	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	public class SerializeField : Attribute { }
 }
