@@ -92,7 +92,9 @@ static class Program
 		item.arrayOfAreasToCollideWith = new Collider2D[] { table.GetComponent<Collider2D>() };
 
 		var barButton = Button("CharacterButton", null);
-		var bar = Obj("CharacterBar", 0, -4, null, 30, 1);
+		// The bar rides under the main camera, which its opening and closing movement assumes.
+		var bar = Obj("CharacterBar", 0, -4, Camera.main.transform, 30, 1);
+		bar.transform.localPosition = new Vector3(0, -4, 10);
 		for (int i = 0; i < 3; i++) Obj("Stand" + i, -2 + 2 * i, 0, bar.transform);
 		var girl = Obj("Girl", 0, 0, bar.transform.GetChild(0), 1, 2, 3);
 		girl.tag = "Character";
@@ -129,9 +131,8 @@ static class Program
 
 	static void Main()
 	{
-		// Each run starts as a fresh install: what an earlier run saved is removed.
+		// As an installed game's, the saves last between runs; deleting this folder starts afresh.
 		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pretendplay")).FullName;
-		foreach (string save in Directory.GetFiles(Application.persistentDataPath)) File.Delete(save);
 		Host.AddScene("Menu", Menu);
 		Host.AddScene("Room", Room);
 		Host.LoadScene(0);
@@ -146,13 +147,22 @@ static class Program
 				case "press": Host.Press(new Vector2(float.Parse(words[1]), float.Parse(words[2]))); break;
 				case "move": Host.Move(new Vector2(float.Parse(words[1]), float.Parse(words[2]))); break;
 				case "release": Host.Release(); break;
-				case "key": Host.Key(Enum.Parse<KeyCode>(words[1])); break;
-				case "click": Host.Click(GameObject.Find(words[1]).GetComponent<Button>()); break;
+				case "key":
+					if (Enum.TryParse(words[1], out KeyCode key)) Host.Key(key);
+					else Console.WriteLine("unknown key: " + words[1]);
+					break;
+				case "click":
+					Button button = GameObject.Find(words[1])?.GetComponent<Button>();
+					if (button) Host.Click(button);
+					else Console.WriteLine("no button named " + words[1]);
+					break;
 				case "wait": Host.Wait(double.Parse(words[1])); break;
 				case "show": Show(); break;
 				case "quit": return;
 				default: Console.WriteLine("unknown command: " + words[0]); break;
 			}
+			// The player ends once a script has called Application.Quit.
+			if (Host.QuitCalled) return;
 		}
 	}
 }
