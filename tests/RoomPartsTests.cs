@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -133,7 +134,7 @@ public class RoomPartsTests : Room
 			apple = Item("Apple", 6, 3);
 			With<ObjectGenerator>(Obj("Basket", 6, 3, null, 1, 1), g => { g.arrayOfObjectsHolding = new[] { apple }; g.isObjectToHideAutoAtStart = true; });
 			var saver = Saver();
-			saver.arrayOfObjectStateToSave = new[] { cup.GetComponent<Interactable>(), mug.GetComponent<Interactable>(), apple.GetComponent<Interactable>() };
+			saver.arrayOfObjectStateToSave = saver.arrayOfObjectStateToSave.Append(apple.GetComponent<Interactable>()).ToArray();
 			mug.transform.position = At(-4, 1);
 		});
 		Host.AddScene("Menu", () => { });
