@@ -18,8 +18,8 @@ public class RateUs : MonoBehaviour
 			{
 				popup.SetActive(true);
 				(Camera.main.GetComponent<CameraController>()).enabled = false;
-				// Time freezes 3 seconds after the popup appears. Both buttons set timeScale back
-				// to 1.
+				// Time freezes 3 seconds after the popup appears, unless a button closes it first.
+				// Both buttons set timeScale back to 1.
 				Invoke("timeStop", 3);
 			}
 		}
@@ -31,14 +31,16 @@ public class RateUs : MonoBehaviour
 	public void RateusBtn()
 	{
 		Time.timeScale = 1;
+		CancelInvoke("timeStop");
 		TsAdsManager.RateUs();
-		PlayerPrefs.SetInt("RateUs", 1);
+		PlayerPrefs.SetInt("RateUs", 0);
 		popup.SetActive(false);
 		(Camera.main.GetComponent<CameraController>()).enabled = true;
 	}
 	public void LaterBtn()
 	{
 		Time.timeScale = 1;
+		CancelInvoke("timeStop");
 		popup.SetActive(false);
 		(Camera.main.GetComponent<CameraController>()).enabled = true;
 	}

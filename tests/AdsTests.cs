@@ -45,7 +45,8 @@ public class AdsTests : Room
 		Assert.Equal(new[] { "market://details?id=com.example.pretendplay" }, Host.OpenedUrls);
 		Assert.False(rate.popup.activeSelf);
 		Assert.True(Camera.main.GetComponent<CameraController>().enabled);
-		Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
+		Restart();
+		Assert.False(rate.popup.activeSelf);
 	}
 
 	[Fact]
@@ -53,9 +54,10 @@ public class AdsTests : Room
 	{
 		PlayerPrefs.SetInt("RateUs", 1);
 		BuildRate();
-		Host.Wait(3.1);
+		Host.Wait(1);
 		Host.Click(laterButton);
 		Assert.False(rate.popup.activeSelf);
+		Host.Wait(2.5);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Camera.main.GetComponent<CameraController>().enabled);
 		Restart();

@@ -313,6 +313,7 @@ namespace UnityEngine
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, TimeSinceStart + time));
+		internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == owner && i.method == method);
 
 		static void Step(Routine r)
 		{

@@ -203,6 +203,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, enabledCalled, started;
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
 		public void Invoke(string methodName, float time) => Host.Invoke(this, methodName, time);
+		public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
 		public static void print(object message) => Debug.Log(message);
 	}
 
