@@ -46,7 +46,7 @@ public class CarMiniGame : MonoBehaviour {
 					engineSound.Play ();
 					yPos -= Yincrement;
 					BG.transform.DOMoveY (yPos, 1);
-					needle.transform.DORotate (new Vector3 (0,0,needle.transform.localRotation.z+20), 1);
+					needle.transform.DORotate (new Vector3 (0,0,needle.transform.localRotation.eulerAngles.z+20), 1);
 				} else {
 					Car.enabled = false;
 					TimerClock.transform.DOPause ();

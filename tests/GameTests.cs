@@ -165,6 +165,7 @@ public class GameTests : Room
 			c.engineSound = With<AudioSource>(body);
 			c.TimerClock = Obj("Clock", -3, 4);
 			c.needle = Obj("Needle");
+			c.needle.transform.rotation = Quaternion.Euler(0, 0, 161.51f);
 			c.popUp = Obj("Popup");
 		});
 	}, "Car");
@@ -179,7 +180,10 @@ public class GameTests : Room
 		Host.Wait(3);
 		for (int i = 1; i <= 4; i++)
 		{
-			Tap(At(0, -2));
+			Host.Press(ScreenAt(At(0, -2)));
+			Host.Wait(1);
+			Assert.Equal(181.51f, car.needle.transform.rotation.eulerAngles.z, 1);
+			Host.Release();
 			Host.Wait(1);
 			Assert.Equal(-10 * i, car.BG.transform.position.y, 2);
 		}
