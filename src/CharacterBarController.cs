@@ -27,6 +27,7 @@ public class CharacterBarController : MonoBehaviour
     public SpriteRenderer myBarRenderer;
     private Vector3 location;
     private bool onTouchMove = false;
+    private bool onBarTouch = false;
     private float panelHeight;
     private float originalPositionY;
     private float cameraInitPositionY;
@@ -118,7 +119,8 @@ public class CharacterBarController : MonoBehaviour
             return;
         }
         // Dragging should happens here first…..then sorting and everything should be managed
-        if (myBarRenderer.bounds.Contains(location))
+        onBarTouch = myBarRenderer.bounds.Contains(location);
+        if (onBarTouch)
         {
             CameraController.stop = true;
             TouchStartingPosition = Input.mousePosition;
@@ -184,7 +186,7 @@ public class CharacterBarController : MonoBehaviour
 
 
         }
-        else if (myBarRenderer.bounds.Contains(location))
+        else if (onBarTouch && myBarRenderer.bounds.Contains(location))
         {
             currentTouchPosition = Input.mousePosition;
             Vector3 offset = myCamera.ScreenToWorldPoint(currentTouchPosition) - myCamera.ScreenToWorldPoint(TouchStartingPosition);

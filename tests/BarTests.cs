@@ -41,6 +41,8 @@ public class BarTests : Room
 
 		Drag(At(8, -4.5f), At(30, -4.5f));
 		Assert.Equal(15 - 16 / 9f * 5, bar.transform.position.x, 2);
+		Drag(At(0, 2), At(0, -4.5f));
+		Assert.Equal(15 - 16 / 9f * 5, bar.transform.position.x, 2);
 
 		Toggle();
 		Assert.False(bar.activeSelf);
