@@ -80,6 +80,10 @@ public class LockerObject : MonoBehaviour {
 	{
 		if(isAngleBased)
 		{
+			Vector3 position =Camera.main.ScreenToWorldPoint(mousePosition);
+			position.z=0;
+			if( !GetComponent<SpriteRenderer>().bounds.Contains(position) )
+				return;
 			CameraController.stop=true;
 			if(!stop)
 			{

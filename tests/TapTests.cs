@@ -16,7 +16,7 @@ public class TapTests : Room
 			With<PlacingObjectData>(shelf, p => p.arrayOfPoints = new[] { point.transform });
 			inside = Item("Book", 0, 0);
 			inside.transform.parent = point.transform;
-			locker = With<LockerObject>(Obj("Door", 6, 3), l =>
+			locker = With<LockerObject>(Obj("Door", 6, 3, null, 2, 1), l =>
 			{
 				l.rotationAngleY = 90;
 				l.arrayOfAreaUnderConsidration = new Collider2D[] { shelf.GetComponent<Collider2D>() };
@@ -25,6 +25,10 @@ public class TapTests : Room
 			});
 		});
 		Assert.False(inside.GetComponent<Interactable>().isAllowToDrag);
+		Tap(At(0, 3));
+		Host.Wait(1.2);
+		Assert.False(inside.GetComponent<Interactable>().isAllowToDrag);
+		Assert.Equal(0, locker.transform.rotation.eulerAngles.y, 1);
 		Tap(At(7, 3));
 		Assert.Equal("open", effects.lastOneShot.name);
 		Host.Wait(1.2);
