@@ -246,6 +246,10 @@ public class Interactable : MonoBehaviour
 					{
 						distanceArray[i] = -1;
 					}
+					else
+					{
+						distanceArray[i] = 100;
+					}
 				}
 				else
 				{

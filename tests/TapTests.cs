@@ -184,6 +184,27 @@ public class TapTests : Room
 	}
 
 	[Fact]
+	public void ObjectStillInTheGeneratorTakesAFreePointNotTheOccupiedOne()
+	{
+		ObjectGenerator g = null;
+		BuildRoom(() =>
+		{
+			g = Generator(false);
+			g.instantiationPoint.position = At(4, 0);
+			cup.transform.parent = table.transform.GetChild(0);
+			cup.transform.localPosition = Vector3.zero;
+		});
+		GameObject apple = g.arrayOfObjectsHolding[0], pear = g.arrayOfObjectsHolding[1];
+		Tap(At(6, 3));
+		Tap(At(6, 3));
+		Assert.Same(generator.transform, pear.transform.parent);
+		Drag(apple.transform.position, At(7, 0));
+		Tap(At(6, 3));
+		Assert.Same(table.transform.GetChild(1), pear.transform.parent);
+		Assert.Equal(1, table.transform.GetChild(0).childCount);
+	}
+
+	[Fact]
 	public void J15_YogaMatGivesEachCharacterAClipThenIdeal()
 	{
 		Animator kid = null;
