@@ -132,7 +132,7 @@ public class CharacterManager : Interactable
 
         bool detectGround = false;
         // Ray casting the Area
-        RaycastHit2D[] hit2D = Physics2D.RaycastAll(transform.position, Vector3.down * 3);
+        RaycastHit2D[] hit2D = Physics2D.RaycastAll(transform.position, Vector3.down, 3);
         for (int i = 0; i < hit2D.Length; i++)
         {
             if (hit2D[i].collider.GetComponent<PlacingObjectData>())

@@ -154,7 +154,7 @@ public class ClothAttacherObjects : Interactable
 
         //here if somehow object is kept onGround area then also it will work
 
-        RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, Vector3.down*3);
+        RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, Vector3.down, 3);
         for (int i = 0; i < hits.Length; i++)
         {
 

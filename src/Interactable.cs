@@ -130,7 +130,7 @@ public class Interactable : MonoBehaviour
 		else
 		{
 			bool groundDetectedByRaycast = false;
-			RaycastHit2D[] rayCastHit = Physics2D.RaycastAll(transform.position, Vector3.down * 3);
+			RaycastHit2D[] rayCastHit = Physics2D.RaycastAll(transform.position, Vector3.down, 3);
 			for (int i = 0; i < rayCastHit.Length; i++)
 			{
 				if (rayCastHit[i].collider.GetComponent<PlacingObjectData>() && rayCastHit[i].collider.GetComponent<PlacingObjectData>().enabled)
@@ -407,7 +407,7 @@ public class Interactable : MonoBehaviour
 		transform.parent = initParent;
 		transform.localScale = originalScale;
 		transform.localPosition = originalPosition;
-		transform.rotation = originalRotation;
+		transform.localRotation = originalRotation;
 		isAllowToDrag = initAllowToDrag;
 		ChangeMySortingOrderAccordingToPlace(initSortingOrder);
 	}
