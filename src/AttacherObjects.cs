@@ -59,6 +59,12 @@ public class AttacherObjects : Interactable {
         endPoint = threadUsing.arrayOfThreadPoints[threadUsing.arrayOfThreadPoints.Length - 1];
     }
 
+    void OnDisable()
+    {
+        if (threadUsing)
+            Destroy(threadUsing.gameObject);
+    }
+
     // Use this for initialization
     void Start () {
         base.Start();

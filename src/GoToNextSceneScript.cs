@@ -13,6 +13,7 @@ public class GoToNextSceneScript : MonoBehaviour
     public bool showAdmobInterstitial;
     public bool showUnityInterstitial;
     public ParticleSystem hit;
+    bool stop = false;
 
     void Start()
     {
@@ -21,7 +22,12 @@ public class GoToNextSceneScript : MonoBehaviour
 
     void GoToNextScene()
     {
-        StartCoroutine(NextScene());
+        // stop makes repeat clicks during the fade do nothing.
+        if (!stop)
+        {
+            stop = true;
+            StartCoroutine(NextScene());
+        }
     }
     /// <summary>
     /// Fades to black first, then waits FadingSpeed seconds of real time, so the wait still ends
