@@ -37,9 +37,17 @@ public class LoadImage : MonoBehaviour
 
             yield return Link;
 
-            Link.LoadImageIntoTexture(tex);
-            GameManager.Instance.texture = tex;     
-            Analytics.LogEvent("Image is Loaded", "Image is Loaded", 1);
+            if (!string.IsNullOrEmpty(Link.error))
+            {
+                Debug.Log(Link.error);
+            }
+            else
+            {
+                Link.LoadImageIntoTexture(tex);
+                GameManager.Instance.texture = tex;     
+                Analytics.LogEvent("Image is Loaded", "Image is Loaded", 1);
+            }
+            Link.Dispose();
 
         }
     }
@@ -69,6 +77,7 @@ public class LoadImage : MonoBehaviour
                 // Or retrieve results as binary data
                 byte[] results = www.downloadHandler.data;
             }
+            www.Dispose();
 
         }
     }
@@ -95,6 +104,7 @@ public class LoadImage : MonoBehaviour
                 // Or retrieve results as binary data
                 byte[] results = www.downloadHandler.data;
             }
+            www.Dispose();
 
         }
     }

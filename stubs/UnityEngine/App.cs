@@ -113,6 +113,7 @@ namespace UnityEngine
 			: task.Result.IsSuccessStatusCode ? null : "HTTP/1.1 " + (int)task.Result.StatusCode;
 		internal bool NetworkFailed => Done && (task.IsFaulted || task.IsCanceled);
 		internal byte[] Body => body ??= NetworkFailed ? new byte[0] : task.Result.Content.ReadAsByteArrayAsync().Result;
+		internal void Dispose() { if (task.IsCompletedSuccessfully) task.Result.Dispose(); }
 	}
 
 	public class WWW : CustomYieldInstruction
@@ -121,6 +122,8 @@ namespace UnityEngine
 		public WWW(string url) { get = new HttpGet(url); }
 		public override bool keepWaiting => !get.Done;
 		public byte[] bytes => get.Body;
+		public string error => get.Error;
+		public void Dispose() => get.Dispose();
 
 		/// <summary>Takes the PNG's size from its header; other data leaves the texture as it is.</summary>
 		public void LoadImageIntoTexture(Texture2D texture)
@@ -163,6 +166,7 @@ namespace UnityEngine.Networking
 		public bool isNetworkError => get.NetworkFailed;
 		public bool isHttpError => !get.NetworkFailed && get.Error != null;
 		public string error => get.Error;
+		public void Dispose() => get.Dispose();
 	}
 }
 
