@@ -24,13 +24,14 @@ public class ScreenFader : MonoBehaviour
         instance = this;
     }
     /// <summary>
-    /// Runs on every GUI event and moves alpha by FadingSpeed times deltaTime each call, then draws
-    /// the texture over the whole screen.
+    /// Runs on every GUI event and moves alpha by FadingSpeed times deltaTime once a frame, on the
+    /// repaint, then draws the texture over the whole screen.
     /// </summary>
     void OnGUI()
     {
         // Fade out/in
-        alpha += FadingDirection * FadingSpeed * Time.deltaTime;
+        if (Event.current.type == EventType.Repaint)
+            alpha += FadingDirection * FadingSpeed * Time.deltaTime;
         // Keeps alpha within 0..1, so reversing direction starts the fade at once with no
         // overshoot to undo.
         alpha = Mathf.Clamp01(alpha);

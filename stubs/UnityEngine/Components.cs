@@ -226,6 +226,14 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType { Layout, Repaint }
+	/// <summary>The GUI event OnGUI handles: each frame the host sends a layout event, then a repaint.</summary>
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type;
+	}
+
 	public static class GUI
 	{
 		public static Color color = Color.white;

@@ -143,8 +143,12 @@ namespace UnityEngine
 				if (inv.owner) Send(inv.owner, inv.method);
 			}
 			foreach (Routine r in routines.ToArray()) Tick(r);
-			foreach (MonoBehaviour b in Behaviours())
-				if (b.enabledCalled && b.started && !b.destroyed) Send(b, "OnGUI");
+			foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+			{
+				Event.current.type = type;
+				foreach (MonoBehaviour b in Behaviours())
+					if (b.enabledCalled && b.started && !b.destroyed) Send(b, "OnGUI");
+			}
 
 			foreach (Object o in toDestroy.ToArray()) Destroy(o, true);
 			toDestroy.Clear();
