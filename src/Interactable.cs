@@ -218,11 +218,11 @@ public class Interactable : MonoBehaviour
 				}
 			}
 		}
-		int getRect = (int)(yOfObject * 100) ;
-		getRect = getRect - Mathf.Abs((int)screenHeightFromCenter);
-		getRect = Mathf.Abs (getRect);
+		int sortingOrderByHeight = (int)(yOfObject * 100) ;
+		sortingOrderByHeight = sortingOrderByHeight - Mathf.Abs((int)screenHeightFromCenter);
+		sortingOrderByHeight = Mathf.Abs (sortingOrderByHeight);
 
-		ChangeMySortingOrderAccordingToPlace(getRect + characterMaxOrder);
+		ChangeMySortingOrderAccordingToPlace(sortingOrderByHeight + characterMaxOrder);
 
 	}
 
@@ -317,7 +317,7 @@ public class Interactable : MonoBehaviour
 		return currentSortingOrder;
 	}
 
-	public void ChangeMySortingOrderAccordingToPlace(int l, string sortingOrderLayer = "Default")
+	public void ChangeMySortingOrderAccordingToPlace(int sortingOrder, string sortingOrderLayer = "Default")
 	{
 		int lowestSortingOrder = GetLowesetSortingOrder();
 		var spriteArray = GetComponentsInChildren<SpriteRenderer>(true);
@@ -328,13 +328,13 @@ public class Interactable : MonoBehaviour
 		{
 			spriteArray[i].sortingLayerName = sortingOrderLayer;
 			delta =  spriteArray[i].sortingOrder - lowestSortingOrder;
-			spriteArray[i].sortingOrder = l + delta;
+			spriteArray[i].sortingOrder = sortingOrder + delta;
 		}
 		for (int i = 0; i < boneSpriteArray.Length; i++)
 		{
 			boneSpriteArray[i].sortingLayerName = sortingOrderLayer;
 			delta =  boneSpriteArray[i].sortingOrder - lowestSortingOrder;
-			boneSpriteArray[i].sortingOrder = l + delta;
+			boneSpriteArray[i].sortingOrder = sortingOrder + delta;
 		}
 	}
 

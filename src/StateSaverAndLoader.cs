@@ -182,10 +182,10 @@ public class StateSaverAndLoader : MonoBehaviour
         }
     }
 
-    IEnumerator ChangeSortingOrder(Interactable temp, int x, string y)
+    IEnumerator ChangeSortingOrder(Interactable interactable, int baseSortingOrder, string sortingLayerName)
     {
         yield return new WaitForSeconds(0f);
-        temp.ChangeMySortingOrderAccordingToPlace(x + 1, y);
+        interactable.ChangeMySortingOrderAccordingToPlace(baseSortingOrder + 1, sortingLayerName);
     }
 
 }

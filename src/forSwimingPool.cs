@@ -17,10 +17,10 @@ public class forSwimingPool : MonoBehaviour
         {
             for(int i=0;i<characterPoint.childCount;i++)
             {
-                int var = characterPoint.GetChild(i).gameObject.GetComponent<Interactable>().GetHighestSortingOrder();
-                if(highestSortingOrder < var)
+                int sortingOrder = characterPoint.GetChild(i).gameObject.GetComponent<Interactable>().GetHighestSortingOrder();
+                if(highestSortingOrder < sortingOrder)
                 {
-                    highestSortingOrder = var;
+                    highestSortingOrder = sortingOrder;
                 }
             }
             // Drawn one above the highest order seen, which starts at 2 and never decreases.
