@@ -36,7 +36,7 @@ public class CharacterBarController : MonoBehaviour
     public float CharacterScalingUpFactor = 0.7f;           //On Shelf Layout
     [Range(0, 2)]
     public float CharacterScalingDownFactor = 0.1f;         //InGame
-    private float minimum_CameraX, maximum_CameraX;
+    private float minimum_BarX, maximum_BarX;
     bool stop = true;       // If no stop is added then before finishing of background bounds checking the Panel will be opened
     private Vector3 TouchStartingPosition = Vector3.zero;
     private Vector3 currentTouchPosition = Vector3.zero;
@@ -143,21 +143,20 @@ public class CharacterBarController : MonoBehaviour
                 if (myBarRenderer.bounds.Contains(objectDragged.position))
                 {
                     //Rearranging Position Now
-                    int firstRandomIndex = 0;
                     int indexWhereToProcess = FindTheNearestChildPoint(objectDragged.transform);
-                    firstRandomIndex = arrayOfStandingPoints.Length;
-                    int activeIndexValue = 0;
-                    for (int i = 0; i < firstRandomIndex; i++)
+                    int numberOfStandingPoints = arrayOfStandingPoints.Length;
+                    int firstEmptyIndex = 0;
+                    for (int i = 0; i < numberOfStandingPoints; i++)
                     {
                         if (arrayOfStandingPoints[i].childCount == 0)
                         {
-                            activeIndexValue = i;
+                            firstEmptyIndex = i;
                             break;
                         }
                     }
-                    if (activeIndexValue > indexWhereToProcess)
+                    if (firstEmptyIndex > indexWhereToProcess)
                     {
-                        for (int i = indexWhereToProcess; i < activeIndexValue; i++)
+                        for (int i = indexWhereToProcess; i < firstEmptyIndex; i++)
                         {
                             if (arrayOfStandingPoints[i].childCount != 0)
                             {
@@ -167,9 +166,9 @@ public class CharacterBarController : MonoBehaviour
                             }
                         }
                     }
-                    else if (activeIndexValue < indexWhereToProcess)
+                    else if (firstEmptyIndex < indexWhereToProcess)
                     {
-                        for (int i = indexWhereToProcess; i > activeIndexValue; i--)
+                        for (int i = indexWhereToProcess; i > firstEmptyIndex; i--)
                         {
                             if (arrayOfStandingPoints[i].childCount != 0)
                             {
@@ -191,7 +190,7 @@ public class CharacterBarController : MonoBehaviour
             currentTouchPosition = Input.mousePosition;
             Vector3 offset = myCamera.ScreenToWorldPoint(currentTouchPosition) - myCamera.ScreenToWorldPoint(TouchStartingPosition);
             Vector3 targetPosition = PanelStartingPostion + offset;
-            transform.localPosition = new Vector3(Mathf.Clamp(targetPosition.x, minimum_CameraX, maximum_CameraX), transform.localPosition.y, transform.localPosition.z);
+            transform.localPosition = new Vector3(Mathf.Clamp(targetPosition.x, minimum_BarX, maximum_BarX), transform.localPosition.y, transform.localPosition.z);
         }
     }
 
@@ -216,19 +215,19 @@ public class CharacterBarController : MonoBehaviour
 
                     //Changing my Sorting Layers
                     int numberOfSpriteRenderers = 0;
-                    SpriteRenderer[] tempArray1 = objectDragged.GetComponentsInChildren<SpriteRenderer>();
-                    numberOfSpriteRenderers = tempArray1.Length;
+                    SpriteRenderer[] spriteRenderers = objectDragged.GetComponentsInChildren<SpriteRenderer>();
+                    numberOfSpriteRenderers = spriteRenderers.Length;
 
                     for (int i = 0; i < numberOfSpriteRenderers; i++)
                     {
-                        tempArray1[i].sortingLayerName = "Character_Layer";
+                        spriteRenderers[i].sortingLayerName = "Character_Layer";
                     }
                     //Changing My Mesh Renderers layers
-                    Anima2D.SpriteMeshInstance[] tempArray2 = objectDragged.GetComponentsInChildren<Anima2D.SpriteMeshInstance>();
-                    numberOfSpriteRenderers = tempArray2.Length;
+                    Anima2D.SpriteMeshInstance[] spriteMeshInstances = objectDragged.GetComponentsInChildren<Anima2D.SpriteMeshInstance>();
+                    numberOfSpriteRenderers = spriteMeshInstances.Length;
                     for (int j = 0; j < numberOfSpriteRenderers; j++)
                     {
-                        tempArray2[j].sortingLayerName = "Character_Layer";
+                        spriteMeshInstances[j].sortingLayerName = "Character_Layer";
                     }
 
 
@@ -276,8 +275,8 @@ public class CharacterBarController : MonoBehaviour
             (myCamera.transform.position.y - CameraController.maxHeight) - myBarRenderer.bounds.size.y / 2, myBarRenderer.transform.position.z);
         float leftXPosition = myBarRenderer.transform.position.x - myBarRenderer.bounds.size.x / 2;
         float rightmostXPosition = myBarRenderer.transform.position.x + myBarRenderer.bounds.size.x / 2;
-        minimum_CameraX = leftXPosition + camWidth;
-        maximum_CameraX = rightmostXPosition - camWidth;
+        minimum_BarX = leftXPosition + camWidth;
+        maximum_BarX = rightmostXPosition - camWidth;
 
         //Checking If Scrolling is there we are changing its Scroll Type
         if (isScrollingOff)
@@ -285,7 +284,7 @@ public class CharacterBarController : MonoBehaviour
             isScrollingOff = false;
             myBarRenderer.drawMode = SpriteDrawMode.Sliced;
             //changing the size of renderer and then assigning it
-            myBarRenderer.size = new Vector3(myBarRenderer.size.x + (minimum_CameraX) * 2, myBarRenderer.size.y); ;
+            myBarRenderer.size = new Vector3(myBarRenderer.size.x + (minimum_BarX) * 2, myBarRenderer.size.y); ;
             SetPanelRelatedSettings();
         }
     }
