@@ -65,7 +65,7 @@ public class CharacterManager : Interactable
         {
             if (hitColliders[i].GetComponent<PlacingObjectData>())
             {
-                for (int j = arrayOfAreasToCollideWith.Length, coll = 0; coll < j; coll++)
+                for (int count = arrayOfAreasToCollideWith.Length, coll = 0; coll < count; coll++)
                 {
                     if (hitColliders[i].GetInstanceID() == arrayOfAreasToCollideWith[coll].GetInstanceID())
                     {
@@ -137,7 +137,7 @@ public class CharacterManager : Interactable
         {
             if (hit2D[i].collider.GetComponent<PlacingObjectData>())
             {
-                for (int j = arrayOfAreasToCollideWith.Length, coll = 0; coll < j; coll++)
+                for (int count = arrayOfAreasToCollideWith.Length, coll = 0; coll < count; coll++)
                 {
                     if (hit2D[i].collider.GetInstanceID() == arrayOfAreasToCollideWith[coll].GetInstanceID())
                     {

@@ -169,9 +169,9 @@ public class LockerObject : MonoBehaviour {
 
 	public void LockObjects(){
 
-		int index = arrayOfAreaUnderConsidration.Length;
+		int areaCount = arrayOfAreaUnderConsidration.Length;
 
-		for(int i=0;i<index;i++)
+		for(int i=0;i<areaCount;i++)
 		{
 			if(arrayOfAreaUnderConsidration[i].GetComponent<PlacingObjectData>().arrayOfPoints.Length==0)
 			{
@@ -201,9 +201,9 @@ public class LockerObject : MonoBehaviour {
 
 	void UnlockObjects(){
 
-		int index = arrayOfAreaUnderConsidration.Length;
+		int areaCount = arrayOfAreaUnderConsidration.Length;
 
-		for(int i=0;i<index;i++)
+		for(int i=0;i<areaCount;i++)
 		{
 			if(arrayOfAreaUnderConsidration[i].GetComponent<PlacingObjectData>().arrayOfPoints.Length==0)
 			{

@@ -17,7 +17,7 @@ public class SwitcherObject : MonoBehaviour
     /// <summary>
     /// true means the next tap turns things on. The value flips after every tap.
     /// </summary>
-    bool touchCount = true;
+    bool turnOnNextTap = true;
     // Use this for initialization
     private void Start()
     {
@@ -44,22 +44,22 @@ public class SwitcherObject : MonoBehaviour
             audioSourceObject.PlayOneShot(tappingSound);
             for (int i = 0; i < arrayOfToTurnOn.Length; i++)
             {
-                arrayOfToTurnOn[i].SetActive(touchCount);
+                arrayOfToTurnOn[i].SetActive(turnOnNextTap);
             }
             if (arrayOfToTurnOff.Length != 0)
             {
                 for (int i = 0; i < arrayOfToTurnOff.Length; i++)
                 {
-                    arrayOfToTurnOff[i].SetActive(!touchCount);
+                    arrayOfToTurnOff[i].SetActive(!turnOnNextTap);
                 }
             }
-            touchCount = !touchCount;
+            turnOnNextTap = !turnOnNextTap;
         }
         else
         {
             // In particle mode the tap sound becomes the playing clip and keeps going until the
             // next tap stops it.
-            if (touchCount)
+            if (turnOnNextTap)
             {
                 audioSourceObject.clip = tappingSound;
                 audioSourceObject.Play();
@@ -77,7 +77,7 @@ public class SwitcherObject : MonoBehaviour
                     arrayOfParticleSystems[i].Stop();
                 }
             }
-            touchCount = !touchCount;
+            turnOnNextTap = !turnOnNextTap;
         }
     }
 
@@ -91,7 +91,7 @@ public class SwitcherObject : MonoBehaviour
     /// </summary>
     public void reverseTouch()
     {
-        touchCount = !touchCount;
+        turnOnNextTap = !turnOnNextTap;
         audioSourceObject.PlayOneShot(tappingSound);
     }
 }

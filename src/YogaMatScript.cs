@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class YogaMatScript : MonoBehaviour
 {
-    int animationCounter;
+    int animationIndex;
     public Transform characterPoint;
     bool turnOn;
     public AnimationClip[] arrayOfAnimations = new AnimationClip[0];
@@ -22,8 +22,8 @@ public class YogaMatScript : MonoBehaviour
                 {
                     // The upper bound is exclusive, so the index stays valid; an empty array makes
                     // the next line throw.
-                    animationCounter = Random.Range(0, arrayOfAnimations.Length);
-                    characterPoint.GetChild(i).GetComponent<Animator>().Play(arrayOfAnimations[animationCounter].name);
+                    animationIndex = Random.Range(0, arrayOfAnimations.Length);
+                    characterPoint.GetChild(i).GetComponent<Animator>().Play(arrayOfAnimations[animationIndex].name);
                 }
             }
         }
