@@ -31,10 +31,10 @@ public class AttacherObjects : Interactable {
 
     void OnEnable()
     {
-        GameObject t = Instantiate(ThreadPrefab, null) as GameObject;
-        t.SetActive(true);
+        GameObject thread = Instantiate(ThreadPrefab, null);
+        thread.SetActive(true);
 
-        threadUsing = t.GetComponent<ThreadRenderer>();
+        threadUsing = thread.GetComponent<ThreadRenderer>();
 
         if (threadMaterial != null)
             threadUsing.GetComponent<LineRenderer>().material = threadMaterial;

@@ -27,7 +27,7 @@ public class BalloonMiniGame : MonoBehaviour {
 	}
 	IEnumerator generating () {
 		yield return new WaitForSeconds (Random.Range (0.5f, 1f));
-		GameObject temp = Instantiate (ballons [Random.Range(0, ballons.Length)].gameObject, new Vector3 (Random.Range (-2.76f, 2.76f), -4, 0), Quaternion.identity) as GameObject;
+		Instantiate (ballons [Random.Range(0, ballons.Length)], new Vector3 (Random.Range (-2.76f, 2.76f), -4, 0), Quaternion.identity);
 		if(!isDone)
 		StartCoroutine (generating ());
 	}

@@ -105,7 +105,6 @@ public class BlackBoardObject : MonoBehaviour {
         if (selectedItem != null)
         {
             CameraController.stop = false;
-            GameObject temp = selectedItem;
             selectedItem = null;
             stop = false;
         }

@@ -62,7 +62,7 @@ public class ItemMover : MonoBehaviour
 			{
 				return;
 			}
-			Collider2D[] detectedColliders = Physics2D.OverlapCircleAll (location, 0.1f, (int)interactableLayer);
+			Collider2D[] detectedColliders = Physics2D.OverlapCircleAll (location, 0.1f, interactableLayer);
 			int maxOrder = 0; 
 			int selectedIndex = -1;
 			for (int i = 0, count = detectedColliders.Length; i < count; i++) 

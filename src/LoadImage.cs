@@ -74,8 +74,6 @@ public class LoadImage : MonoBehaviour
                 Debug.Log(www.downloadHandler.text);
 
                 Analytics.LogEvent("The Game Link is ", GameManager.Instance.link, 1);
-                // Or retrieve results as binary data
-                byte[] results = www.downloadHandler.data;
             }
             www.Dispose();
 
@@ -100,9 +98,6 @@ public class LoadImage : MonoBehaviour
                 Debug.Log(www.downloadHandler.text);
 
                 GameManager.Instance.boolyesno = www.downloadHandler.text;
-
-                // Or retrieve results as binary data
-                byte[] results = www.downloadHandler.data;
             }
             www.Dispose();
 

@@ -136,7 +136,7 @@ public class PlacingObjectData : MonoBehaviour
         // Depth comes from world height: y is scaled by 100 and measured against half the screen
         // height in pixels. Example: y = 2.5 on a 1080-pixel screen gives |540 - 250| = 290.
         int yPos_Int = (int)(yPos * 100);
-        yPos_Int = Mathf.Abs((int)(Screen.height / 2) - yPos_Int);
+        yPos_Int = Mathf.Abs(Screen.height / 2 - yPos_Int);
 
 
         SpriteRenderer[] arrayOfSprites = GetComponentsInChildren<SpriteRenderer>(true);

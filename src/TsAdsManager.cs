@@ -65,8 +65,7 @@ public class TsAdsManager : MonoBehaviour
     }
     public void InitializeUnityAds()
     {
-        string gameId = null;
-        gameId = AndroidUnityIDLoc;
+        string gameId = AndroidUnityIDLoc;
 
         // Unity Ads is initialised only on platforms that support it.
         if (Advertisement.isSupported)
@@ -80,16 +79,14 @@ public class TsAdsManager : MonoBehaviour
 
     public void InitializevungleAds()
     {
-        string gameId = null;
-        gameId = AndroidvungleIDLoc;
+        string gameId = AndroidvungleIDLoc;
         Debug.Log("gameidf" + gameId);
         Vungle.init(gameId);
     }
 
     public static void showvungleAds()
     {
-        string placement = null;
-        placement = Androidvungleplacement;
+        string placement = Androidvungleplacement;
         Debug.Log("gameidP" + placement);
         Vungle.playAd(placement);
     }
@@ -98,8 +95,6 @@ public class TsAdsManager : MonoBehaviour
     #region ALL Commonly Used Methods
     public static void ShowUnityAd()
     {
-        string gameId = null;
-        gameId = AndroidUnityIDLoc;
         // Shows nothing if the "video" placement is not ready. There is no waiting and no retry.
         if (Advertisement.IsReady("video"))
         {
