@@ -141,8 +141,7 @@ namespace UnityEngine.Networking
 	public class DownloadHandler
 	{
 		internal UnityWebRequest request;
-		public byte[] data => request.get.Body;
-		public string text => System.Text.Encoding.UTF8.GetString(data);
+		public string text => System.Text.Encoding.UTF8.GetString(request.get.Body);
 	}
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation
